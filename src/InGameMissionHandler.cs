@@ -42,6 +42,10 @@ public class MissionHandler : MonoBehaviour {
 		}
 	}
 
+	void Start () {
+		if (Tutorial) ActiveTutorial (); else ActivatMission (MissionNo, LevelNo);
+	}
+
 	void ActiveTutorial()
 	{
 		UIManager manager = FindObjectOfType<UIManager> ();

@@ -130,6 +130,12 @@ public class LevelProperties : MonoBehaviour
 
     }
 
+    void Start()
+    {
+        SetIntialRefernce();
+        StartCoroutine(SpwanVehicle());
+    }
+
     public void SetIntialRefernce()
     {
         totalFighters = 0;
@@ -174,8 +180,7 @@ public class LevelProperties : MonoBehaviour
     }
     /// <summary>
     /// Spawns one fighter per reachable sample point until totalFighters have been placed. Example:
-    /// groups with Count 3 and 2 give five spawns, named from group 0 while TotalEnmiesToInstaniate
-    /// lasts.
+    /// groups with Count 3 and 2 give five spawns, three named from group 0, then two from group 1.
     /// </summary>
     IEnumerator Spwan()
     {
@@ -200,8 +205,6 @@ public class LevelProperties : MonoBehaviour
             } while (path.status != NavMeshPathStatus.PathComplete);
 
 
-            // When TotalEnmiesToInstaniate is already zero nothing is spawned and tFighters does
-            // not fall, so the outer loop keeps sampling points while fighters remain.
             if (TotalEnmiesToInstaniate > 0)
             {
                 GameObject g = Instantiate(Fighter_Enemy_Prefab, hit.position, Quaternion.Euler(Random.Range(0, 360), 0, Random.Range(0, 360)));
@@ -244,9 +247,8 @@ public class LevelProperties : MonoBehaviour
 
                 TotalEnmiesToInstaniate -= 1;
                 tFighters -= 1;
-                // Moving to the next group does not reload TotalEnmiesToInstaniate, so later
-                // groups' names and types are reached only if it is refilled elsewhere.
-                if (TotalEnmiesToInstaniate <= 0) count_outer += 1;
+                // A used-up group hands on to the next, whose Count is loaded.
+                while (TotalEnmiesToInstaniate <= 0 && ++count_outer < FighterEnemies.Length) TotalEnmiesToInstaniate = FighterEnemies[count_outer].Count;
                 if (tFighters <= 0) {
                     tFighters = 0;
                 }

@@ -49,9 +49,9 @@ public class PlayerCtrl : MonoBehaviour {
 			totalHealth -= dmg;
 		}
 
-		// Death fires only once health goes below zero; a hit that leaves exactly 0 keeps the
-		// player alive. The isDead guard keeps later hits from repeating game over.
-		if (totalHealth < 0) {
+		// Death fires once health reaches 0 or below; the isDead guard keeps later hits from
+		// repeating game over.
+		if (totalHealth <= 0 && !isDead) {
 			totalHealth = 0;
 			isDead = true;
 			PlayerDead ();
