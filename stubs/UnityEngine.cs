@@ -68,10 +68,10 @@ namespace UnityEngine
 		public T GetComponentInChildren<T> () where T : Component => gameObject.GetComponentInChildren<T> ();
 		public T GetComponentInParent<T> () where T : Component
 		{
-			for (Transform t = transform; t; t = t.parent)
-				if (t.GetComponent<T> ())
-					return t.GetComponent<T> ();
-			return null;
+			T c = null;
+			for (Transform t = transform; t && !c; t = t.parent)
+				c = t.GetComponent<T> ();
+			return c;
 		}
 	}
 

@@ -18,7 +18,12 @@ public class GameTests
 			handler = Example.Scene (mission, level, 1, tutorial);
 			setup?.Invoke (handler);
 		});
-		for (int i = 0; i < frames; i++)
+		Frames (frames);
+	}
+
+	static void Frames (int n)
+	{
+		for (int i = 0; i < n; i++)
 			Engine.Frame ();
 	}
 
@@ -102,8 +107,7 @@ public class GameTests
 		Assert.Single (Object.FindObjectsOfType<EnemyController> ());
 		Assert.Empty (fighters);
 		level.spawnFightersNow ();
-		for (int i = 0; i < 20; i++)
-			Engine.Frame ();
+		Frames (20);
 		Assert.Equal (2, fighters.Length);
 	}
 
@@ -141,8 +145,7 @@ public class GameTests
 
 		Play (1, 1, 2, false, h => Object.Destroy (Level (0, 0).GetComponent<NavMeshAgent> ()));
 		Level (0, 0).MyEnemySpwan ();
-		for (int i = 0; i < 20; i++)
-			Engine.Frame ();
+		Frames (20);
 		Assert.Empty (fighters);
 	}
 
@@ -160,8 +163,7 @@ public class GameTests
 		player.Damage (10);
 		Assert.False (ui.GameOverPanel.activeSelf);
 		Assert.Equal (0, player.totalHealth);
-		for (int i = 0; i < 99; i++)
-			Engine.Frame ();
+		Frames (99);
 		Assert.True (player && !bar);
 		Engine.Frame ();
 		Assert.False (player);
