@@ -223,7 +223,7 @@ public class PlayerCtrl : MonoBehaviour {
 		if (shoot) {
 			myAnim.SetFloat ("CombatType", 3);
 		} else {
-			myAnim.SetFloat ("CombatType", ShootTypeIndex);
+			myAnim.SetFloat ("CombatType", 0); // back at idle
 		}
 			if (ShootTypeIndex > 0) {
 		}

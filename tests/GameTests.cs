@@ -219,7 +219,7 @@ public class GameTests
 		p.shoot (true);
 		Assert.Equal (3, a.GetFloat ("CombatType"));
 		p.shoot (false);
-		Assert.Equal (2, a.GetFloat ("CombatType"));
+		Assert.Equal (0, a.GetFloat ("CombatType"));
 		p.ChangePlayerMode (0, 0);
 		Assert.True (!p.getPlayerMode () && !a.GetBool ("CombatMode") && !a.GetBool ("IdleCombat") && a.GetBool ("IdleMelee"));
 	}
