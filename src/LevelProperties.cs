@@ -273,7 +273,6 @@ public class LevelProperties : MonoBehaviour
 
         path = new NavMeshPath();
         int count_outer = 0;
-        int totals = VehicleEnemies.Length;
         while (count_outer < totalEnemyVehicle)
         {
 
